@@ -197,11 +197,11 @@ namespace SongRelocateR
             }
             catch (Exception e)
             {
-                // Only the exact "already exists" message leads to the suffix retry; every other
-                // error leaves the file where it is.
+                // Only a target file that already exists leads to the suffix retry, whatever
+                // language the runtime's message is in; every other error leaves the file where it is.
                 Console.WriteLine("      エラー[" + e.Message + "]");
                 //エラーが既に存在する場合(=かぶり時)名前を変えて再度処理
-                if (e.Message == "既に存在するファイルを作成することはできません。\r\n")
+                if (System.IO.File.Exists(DestPath))
                 {
                     // On a name clash the file gets a numbered suffix starting at 2, e.g.
                     // "Song.mp3" becomes "Song (2).mp3", then "Song (3).mp3". Any IOException
