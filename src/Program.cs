@@ -204,10 +204,11 @@ namespace SongRelocateR
                 if (System.IO.File.Exists(DestPath))
                 {
                     // On a name clash the file gets a numbered suffix starting at 2, e.g.
-                    // "Song.mp3" becomes "Song (2).mp3", then "Song (3).mp3". Any IOException
-                    // moves on to the next number, and the loop only ends once a move succeeds.
+                    // "Song.mp3" becomes "Song (2).mp3", then "Song (3).mp3". An IOException
+                    // moves on to the next number only while that name is taken too; any other ends
+                    // the loop as a failure.
                     int Suffix = 2;
-                    string NewDestPath;
+                    string NewDestPath = "";
                     while (true) //無限ループ
                     {
                         try
@@ -220,7 +221,15 @@ namespace SongRelocateR
                             Console.WriteLine("      処理 = 成功(ファイル名重複回避)\n");
                             break;
                         }
-                        catch (IOException) { }
+                        catch (IOException)
+                        {
+                            //かぶり以外のエラーなら失敗
+                            if (!System.IO.File.Exists(NewDestPath))
+                            {
+                                Console.WriteLine("      処理 = 失敗\n");
+                                break;
+                            }
+                        }
                     }
                 }
                 else
@@ -355,6 +364,7 @@ namespace SongRelocateR
             mp3infp_Load(File);
             IntPtr IP;
             IP = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
+            IntPtr Buffer = IP;
             //フォーマットの判別
 
             if (mp3infp_GetType().ToString() != "UNKNOWN")
@@ -414,6 +424,8 @@ namespace SongRelocateR
                     Track = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(IP);
                 }
             }
+            //確保したバッファの解放
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(Buffer);
             // Empty or missing tags, and every tag of a file whose type is UNKNOWN, get a default.
             // This way ReplaceStr always has a value to put in, and the track is already two
             // digits.

@@ -110,6 +110,29 @@ namespace SongRelocateR.Tests
         }
 
         [Fact]
+        public void NameClashWithAMissingSourceFails()
+        {
+            string Source = NewFolder("source"), Dest = NewFolder("dest");
+            WriteMp3(Path.Combine(Source, "1.mp3"));
+            WriteMp3(Path.Combine(Source, "2.mp3"));
+            UseSettings(Dest, true);
+            // 1つめの移動の後、残りを消す
+            Timer Delete = new Timer { Interval = 1 };
+            Delete.Tick += (sender, e) =>
+            {
+                Delete.Stop();
+                foreach (string File in Directory.GetFiles(Source))
+                    System.IO.File.Delete(File);
+            };
+            Delete.Start();
+            // 止まらなければ10秒後に元ファイルを戻す
+            using (new System.Threading.Timer(State => { WriteMp3(Path.Combine(Source, "1.mp3")); WriteMp3(Path.Combine(Source, "2.mp3")); }, null, 10000, -1))
+                Program.Relocate(Source);
+
+            Assert.Single(Directory.GetFiles(Dest, "*", SearchOption.AllDirectories));
+        }
+
+        [Fact]
         public void CancelStopsRelocationAtOnce()
         {
             string Source = NewFolder("source"), Dest = NewFolder("dest");
