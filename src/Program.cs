@@ -41,7 +41,7 @@ namespace SongRelocateR
                 Environment.Exit(0);
             // The named mutex is checked only after command-line relocation, so dropping files
             // works even while another instance is open. WaitOne(0) does not block.
-            Mutex mutex = new System.Threading.Mutex(false, "SongRelocateR");
+            Mutex mutex = new Mutex(false, "SongRelocateR");
             if (!mutex.WaitOne(0, false))
             {
                 MessageBox.Show("すでに起動しています。", "SongRelocateR", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -444,8 +444,8 @@ namespace SongRelocateR
         }
         public static bool mp3infp_Load(string szFileName)
         {
-            // Loads the file without a window handle (IntPtr.Zero).
-            return mp3infp_Load(new IntPtr(), szFileName);
+            // Loads the file without a window handle.
+            return mp3infp_Load(IntPtr.Zero, szFileName);
         }
         public string FilePath;
         public string Title;
