@@ -61,6 +61,15 @@ namespace SongRelocateR.Tests
             Settings.Default.RenameRule = "<Track> <Title> (<Year> <Genre>)";
         }
 
+        // 次の Relocate の最初の Step1 で実行 (Mono の Timer は 15ms 待つ)
+        private static void AtFirstStep(Action Action)
+        {
+            Timer Once = new Timer { Interval = 1 };
+            Once.Tick += (sender, e) => { Once.Stop(); Action(); };
+            Once.Start();
+            System.Threading.Thread.Sleep(20);
+        }
+
         [Fact]
         public void RelocateMovesMusicFilesByTheirTags()
         {
@@ -117,14 +126,11 @@ namespace SongRelocateR.Tests
             WriteMp3(Path.Combine(Source, "2.mp3"));
             UseSettings(Dest, true);
             // 1つめの移動の後、残りを消す
-            Timer Delete = new Timer { Interval = 1 };
-            Delete.Tick += (sender, e) =>
+            AtFirstStep(() =>
             {
-                Delete.Stop();
                 foreach (string File in Directory.GetFiles(Source))
                     System.IO.File.Delete(File);
-            };
-            Delete.Start();
+            });
             // 止まらなければ10秒後に元ファイルを戻す
             using (new System.Threading.Timer(State => { WriteMp3(Path.Combine(Source, "1.mp3")); WriteMp3(Path.Combine(Source, "2.mp3")); }, null, 10000, -1))
                 Program.Relocate(Source);
@@ -139,16 +145,13 @@ namespace SongRelocateR.Tests
             for (int i = 0; i < 3; i++)
                 WriteMp3(Path.Combine(Source, i + ".mp3"), "TIT2", "Song" + i);
             UseSettings(Dest, true);
-            // 進捗ウィンドウのキャンセルボタンを、Relocate の実行中にウィンドウ自身からクリックする
-            Timer Click = new Timer { Interval = 1 };
-            Click.Tick += (sender, e) =>
+            // 実行中の進捗ウィンドウのキャンセルをクリック
+            AtFirstStep(() =>
             {
-                Click.Stop();
                 foreach (Form Window in Application.OpenForms)
                     if (Window is ProgressBar)
                         ((Button)Window.Controls.Find("buttonCancel", true)[0]).PerformClick();
-            };
-            Click.Start();
+            });
 
             Assert.False(Program.Relocate(Source));
 
